@@ -155,9 +155,10 @@ public class FormTests : IDisposable
         Assert.Equal("Percentile: " + DiceMath.Percentile(dice[3].Value.Value, dice[2].Value.Value), Find<Label>(table, "Percentile").Text);
         Find<GoldButton>(table, "Clear Selection").PerformClick();
         Assert.False(Find<GoldButton>(table, "ROLL SELECTED").Enabled);
-        dice[6].RollButton.PerformClick();
-        Assert.True(dice[6].Rolling && !dice[0].Rolling);
-        Pump(() => !dice[6].Rolling);
+        dice[2].RollButton.PerformClick();
+        Assert.True(dice[2].Rolling && !dice[3].Rolling);
+        Pump(() => !dice[2].Rolling);
+        Assert.Equal("Percentile: —", Find<Label>(table, "Percentile").Text);
         Find<GoldButton>(table, "Sound: On").PerformClick();
         Assert.NotNull(Find<GoldButton>(table, "Sound: Off"));
     }
