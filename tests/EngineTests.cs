@@ -20,9 +20,10 @@ public class EngineTests
     /// <summary>A refused action throws and leaves the supplies, the action count and the log as they were.</summary>
     static void Refused(GameEngine g, Action act)
     {
-        string before = string.Join(",", g.S.People.SelectMany(Supplies)) + g.S.Actions + g.S.Log.Count;
+        Func<string> state = () => string.Join(",", g.S.People.SelectMany(Supplies)) + g.S.Actions + g.S.Log.Count;
+        string before = state();
         Assert.ThrowsAny<Exception>(act);
-        Assert.Equal(before, string.Join(",", g.S.People.SelectMany(Supplies)) + g.S.Actions + g.S.Log.Count);
+        Assert.Equal(before, state());
     }
 
     [Fact]
