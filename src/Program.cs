@@ -14,10 +14,10 @@ using System.Xml.Serialization;
 internal sealed class StewardForm : Form {
     public GameEngine Game;
     /// <summary>
-    /// busy is true only while the dice animation runs and blocks other commands. closing is true
+    /// busy is true only while the dice animation runs and blocks other commands. isPreview is true
     /// for a preview form, so closing that form never autosaves.
     /// </summary>
-    bool sound = true, busy, closing;
+    bool sound = true, busy, isPreview;
     int frames;
     readonly DiceSounds sounds = new DiceSounds();
     readonly Timer animation = new Timer();
@@ -41,7 +41,7 @@ internal sealed class StewardForm : Form {
     readonly string autosave = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "FaithfulStewards", "autosave.xml");
     public StewardForm(bool preview = false) {
         // A preview form skips the startup prompt and, through this flag, the autosave on close.
-        closing = preview;
+        isPreview = preview;
         Text = "Faithful Stewards — A Life of Service | Jonah Whitfield";
         ClientSize = new Size(1320, 900);
         MinimumSize = new Size(1050, 760);
@@ -140,7 +140,7 @@ internal sealed class StewardForm : Form {
         FormClosing += delegate {
             // Stopping the timer keeps a pending tick from rolling a season while the form closes.
             if (busy) { animation.Stop(); busy = false; }
-            if (Game != null && !closing) AutoSave();
+            if (Game != null && !isPreview) AutoSave();
             sounds.Dispose();
         };
         // With no game yet, this shows the welcome text and leaves every action disabled.
