@@ -338,7 +338,7 @@ internal sealed class ArtView : Control
         int x=Art%4, y=Art/4;
         // The atlas is a 4-column, 3-row grid. Art 6 is column 2, row 1.
         Rectangle src=new Rectangle(x*atlas.Width/4, y*atlas.Height/3, atlas.Width/4, atlas.Height/3);
-        e.Graphics.InterpolationMode=System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+        e.Graphics.InterpolationMode=InterpolationMode.HighQualityBicubic;
         e.Graphics.DrawImage(atlas,ClientRectangle,src,GraphicsUnit.Pixel);
     }
 }

@@ -117,7 +117,7 @@ public sealed class GameEngine {
     public static int Roll(int sides) {
         byte[] b = new byte[4]; uint v;
         // This uses the same rejection bound as DiceMath.Roll. The shown callers pass 4, 6 or 8.
-        ulong limit = (ulong)((4294967296UL / (uint)sides) * (uint)sides);
+        ulong limit = 4294967296UL / (uint)sides * (uint)sides;
         do { rng.GetBytes(b); v = BitConverter.ToUInt32(b, 0); } while (v >= limit);
         return (int)(v % (uint)sides) + 1;
     }
